@@ -1,0 +1,41 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using DG.Tweening;
+
+public class IsOnEnableState : MonoBehaviour
+{
+
+    public float PosX;
+
+    public bool isShack;
+
+    public Vector3 vet1;
+    Vector3 vet2;
+
+    public float mtime = 0.2f;
+    void Start()
+    {
+        // Start position is taken once, so OnDisable can always restore it.
+        vet2 = transform.localPosition;
+    }
+
+    private void OnEnable()
+    {
+        // SetUpdate(true) runs the tween on unscaled time, so it still moves when timeScale is 0.
+        transform.DOLocalMove(vet1, mtime).SetUpdate(true);
+        if (isShack)
+        {
+            StartCoroutine(WaitforScale());
+        }
+    }
+    private void OnDisable()
+    {
+        transform.localPosition = vet2;
+    }
+    IEnumerator WaitforScale()
+    {
+        yield return new WaitForSeconds(0.1f);
+        transform.DOLocalMove(new Vector3(transform.localPosition.x - PosX, transform.localPosition.y, transform.localPosition.z), 0.05f).SetLoops(2, LoopType.Yoyo);
+    }
+}
