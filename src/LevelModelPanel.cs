@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GMGSDK;
 using UnityEngine.UI;
 
 public class LevelModelPanel : MonoBehaviour

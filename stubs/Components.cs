@@ -1,0 +1,96 @@
+// Stand-in for Unity's built-in components (audio, animator, renderers, colliders, camera, canvas), for building and running the game's scripts outside Unity.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool loop;
+        public List<AudioClip> played = new List<AudioClip>();
+        private float m_Volume = 1f;
+
+        public float volume
+        {
+            get { return m_Volume; }
+            set { m_Volume = Mathf.Clamp01(value); }
+        }
+
+        public void Play()
+        {
+            played.Add(clip);
+        }
+
+        public void PlayOneShot(AudioClip clip)
+        {
+            played.Add(clip);
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+
+        public void SetBool(string name, bool value)
+        {
+            bools[name] = value;
+        }
+
+        public bool GetBool(string name)
+        {
+            bool value;
+            return bools.TryGetValue(name, out value) && value;
+        }
+    }
+
+    public class Renderer : Component
+    {
+        public Material[] materials = { new Material() };
+        public int sortingOrder;
+
+        public Material material
+        {
+            get { return materials.Length > 0 ? materials[0] : null; }
+            set
+            {
+                if (materials.Length == 0) materials = new Material[1];
+                materials[0] = value;
+            }
+        }
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public class Collider : Component
+    {
+    }
+
+    public class BoxCollider : Collider
+    {
+    }
+
+    public class Camera : Behaviour
+    {
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            return position;
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            return position;
+        }
+    }
+
+    public class Canvas : Behaviour
+    {
+        public int sortingOrder;
+    }
+
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha = 1f;
+    }
+}
