@@ -117,7 +117,7 @@ public class EndlessLevel : MonoBehaviour
     public void SetConTinueGame()
     {
         // Unpause and hide before advancing the wave so the next batch starts in running time.
-        // count still holds the wave shown on opening, so exp comes from entry count.
+        // count still holds the wave shown on opening, so exp comes from the entry shown.
         TimeScale.SetPause(false);
         gameObject.SetActive(false);
         PlayerManager.Instance.CreatWaveAwardBox();
@@ -138,7 +138,7 @@ public class EndlessLevel : MonoBehaviour
     {
         if (count < awards.Length)
         {
-            DataManager.Instance._savePlayers.curEp += awards[count].exp;
+            DataManager.Instance._savePlayers.curEp += awards[count - 1].exp;
         }
         else
         {

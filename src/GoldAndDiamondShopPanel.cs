@@ -108,7 +108,8 @@ public class GoldAndDiamondShopPanel : MonoBehaviour {
             GetDoubleExpBag();
         }
         else if (go == expVipBtn.gameObject)
-        { 
+        {
+            GetVipBag();
         }
     }
     /// <summary>

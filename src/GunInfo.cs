@@ -158,5 +158,11 @@ public class GunInfo : MonoBehaviour {
     }
     public void SetUse()
     {
+        for (int i = 0; i < DataManager.Instance._savePlayers.haveGuns.Length; i++)
+        {
+            DataManager.Instance._savePlayers.haveGuns[i].isUse = i == gunId;
+        }
+        DataManager.Instance._savePlayers.selectGunIs = gunId;
+        DataManager.Instance.SetSaveData();
     }
 }

@@ -337,6 +337,26 @@ public class GunSkinPanel : MonoBehaviour {
     public void SetBuySkin()
     {
         SoundManager.self.SetPlayUIBtnSound(SoundManager.self.uiBtnAudioClip[1]);
+        Guns skin = gunmaterials[gunid].guns[gunIndex];
+        if (skin.goldBuy > 0 && DataManager.Instance.goldNum - skin.goldBuy >= 0)
+        {
+            DataManager.Instance.goldNum -= skin.goldBuy;
+        }
+        else if (skin.goldBuy <= 0 && DataManager.Instance.diamondNum - skin.DiamondBuy >= 0)
+        {
+            DataManager.Instance.diamondNum -= skin.DiamondBuy;
+        }
+        else
+        {
+            UIManager.mInstance.OpenUI(EnumUIType.GoldAndDiamondShopPanel);
+            DataManager.Instance.uiPanels.Add(EnumUIType.GoldAndDiamondShopPanel);
+            return;
+        }
+        skin.isHave = true;
+        SetSkinIsUse();
+        DataManager.Instance.SetSaveData();
+        useBtn.gameObject.SetActive(true);
+        buyBtn.gameObject.SetActive(false);
     }
 
     /// <summary>

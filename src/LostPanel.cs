@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using GMGSDK;
 using DG.Tweening;
 
 /// <summary>
@@ -144,12 +143,12 @@ public class LostPanel : MonoBehaviour
             // The store is pushed onto uiPanels so back navigation can leave it; the level choice
             // panel is not pushed here.
             DataManager.Instance.uiPanels.Add(EnumUIType.GunStorePagePanel);
-            GMGSDK.GMGSDK.SendPageLog(false, "LostPanel", "GunStorePagePanel", "next");
+            GMGSDK.SendPageLog(false, "LostPanel", "GunStorePagePanel", "next");
         }
         else
         {
             Singleton<UIManager>.mInstance.OpenUI(EnumUIType.ChoiceLevelPanel);
-            GMGSDK.GMGSDK.SendPageLog(false, "LostPanel", "ChoiceLevelPanel", "next");
+            GMGSDK.SendPageLog(false, "LostPanel", "ChoiceLevelPanel", "next");
         }
       
     }
@@ -166,7 +165,7 @@ public class LostPanel : MonoBehaviour
         SetADPos();
         isclick = false;
         SoundManager.self.SetPlayUIBtnSound(SoundManager.self.uiBtnAudioClip[6]);
-        GMGSDK.GMGSDK.SendGameOverLog(false, 1, 1000, 2999, 20, 100);
+        GMGSDK.SendGameOverLog(false, 1, 1000, 2999, 20, 100);
         // The banner starts at scale 2 near the top; WaitShowStar drops it to posLost at scale 1
         // and pulses it once.
         lost.localScale = new Vector3(2, 2, 2);

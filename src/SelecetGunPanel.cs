@@ -98,6 +98,7 @@ public class SelecetGunPanel : MonoBehaviour
     }
     public void SetShowGun()
     {
+        gunID1 = DataManager.Instance._savePlayers.selectGunIs;
 
         for (int i = 0; i < guns.Length; i++)
         {

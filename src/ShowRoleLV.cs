@@ -13,6 +13,8 @@ public class ShowRoleLV : MonoBehaviour
 
     void Start()
     {
+        totalExpNum = PlayerPrefs.GetInt("TotalExp");
+        nowExpNum = PlayerPrefs.GetInt("NowExp");
 
         totalExp.text = "" + PlayerPrefs.GetInt("TotalExp");
         nowExp.text = "" + PlayerPrefs.GetInt("NowExp");

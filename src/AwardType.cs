@@ -1,0 +1,11 @@
+public enum AwardType
+{
+    BuyGold,
+    BuyDiamond,
+    AwardEXP,
+    DoubleExp,
+    vip,
+    GunsBag,
+    MoneyBag,
+    GetGun,
+}

@@ -1,0 +1,4 @@
+public class ConstData
+{
+    public const int PlayerLayer = 8;
+}

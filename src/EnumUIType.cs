@@ -1,0 +1,22 @@
+public enum EnumUIType
+{
+    AwardPagePanel,
+    ChoiceLevelPanel,
+    FirstPagePanel,
+    GamePanel,
+    GoldAndDiamondShopPanel,
+    GunStorePagePanel,
+    GunUpgradePanel,
+    GunsBag,
+    LostPanel,
+    PanelLoading,
+    PanelMain,
+    PanelTutorial,
+    RelivePanel,
+    RoleupgradePanel,
+    SelectGunPanel,
+    SevenDaySignInPagePanel,
+    TaskPanel,
+    TurntablePanel,
+    UpdratePanel,
+}

@@ -1,0 +1,7 @@
+public enum GameState
+{
+    ChooseGun,
+    Playing,
+    Failed,
+    Win,
+}

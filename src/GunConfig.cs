@@ -1,0 +1,4 @@
+public class GunConfig
+{
+    public int damage;
+}

@@ -1,0 +1,8 @@
+[System.Serializable]
+public class HaveGun
+{
+    public int gunId;
+    public bool isHave;
+    public bool isUse;
+    public int gunLevel;
+}

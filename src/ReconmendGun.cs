@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ReconmendGun
+{
+    public Sprite gunImg;
+    public int goldPrice;
+    public int daimendPrice;
+    public int gunId;
+    public int gunTextureId;
+}

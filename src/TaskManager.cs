@@ -1,0 +1,7 @@
+public class TaskManager
+{
+    public static TaskManager instence = new TaskManager();
+
+    public int curGetDiamondNum;
+    public int curGetOnlineAwardNum;
+}
