@@ -264,15 +264,7 @@ namespace UnityEngine
                 if (el.ValueKind != JsonValueKind.Array) return existing;
                 List<object> items = new List<object>();
                 foreach (JsonElement item in el.EnumerateArray()) items.Add(ReadValue(item, e, null));
-                if (t.IsArray)
-                {
-                    Array array = Array.CreateInstance(e, items.Count);
-                    for (int i = 0; i < items.Count; i++) array.SetValue(items[i], i);
-                    return array;
-                }
-                IList list = (IList)Activator.CreateInstance(t);
-                foreach (object item in items) list.Add(item);
-                return list;
+                return PrefabLoader.MakeCollection(t, e, items);
             }
             if (Serialization.IsSerializableClass(t) || Serialization.IsSerializableStruct(t))
             {

@@ -446,7 +446,7 @@ namespace UnityEngine
             return c;
         }
 
-        private static object MakeCollection(Type t, Type e, List<object> items)
+        internal static object MakeCollection(Type t, Type e, List<object> items)
         {
             if (t.IsArray)
             {
