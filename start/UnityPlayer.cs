@@ -15,7 +15,7 @@ public static class UnityPlayer
 
     public static void Main()
     {
-        Run(() => UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Main")));
+        Run(StartGame);
         Engine.Frame();
         string line;
         while (!Application.isQuitting && (line = Console.ReadLine()) != null)
@@ -32,6 +32,26 @@ public static class UnityPlayer
         {
             Console.WriteLine("quit");
         }
+    }
+
+    static void StartGame()
+    {
+        UIManager.mInstance = new UIManager();
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Main"));
+    }
+
+    /// <summary>
+    /// Quits and starts the game again; PlayerPrefs stay, as on a device.
+    /// </summary>
+    static void Restart()
+    {
+        foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
+        {
+            UnityEngine.Object.Destroy(root);
+        }
+        Engine.Frame();
+        waitShown.Clear();
+        StartGame();
     }
 
     static void Run(Action action)
@@ -66,11 +86,21 @@ public static class UnityPlayer
                 break;
             case "open":
                 EnumUIType uiType = (EnumUIType)Enum.Parse(typeof(EnumUIType), words[1]);
+                int pushed = DataManager.Instance.uiPanels.Count;
                 UIManager.mInstance.OpenUI(uiType);
-                DataManager.Instance.uiPanels.Add(uiType);
+                if (DataManager.Instance.uiPanels.Count == pushed)
+                {
+                    DataManager.Instance.uiPanels.Add(uiType);
+                }
                 break;
             case "activate":
                 Find(words[1]).SetActive(true);
+                break;
+            case "slide":
+                Find(words[1]).GetComponent<Slider>().value = float.Parse(words[2]);
+                break;
+            case "restart":
+                Restart();
                 break;
             case "show":
                 foreach (string line in Screen())
@@ -82,7 +112,7 @@ public static class UnityPlayer
                 ShowData();
                 break;
             default:
-                Console.WriteLine("commands: tap PATH, drag PATH DX DY, key NAME, wait SECONDS, open PANEL, activate PATH, show, data");
+                Console.WriteLine("commands: tap PATH, drag PATH DX DY, key NAME, wait SECONDS, open PANEL, activate PATH, slide PATH VALUE, restart, show, data");
                 break;
         }
     }
@@ -170,6 +200,21 @@ public static class UnityPlayer
         }
         if (!withPaths)
         {
+            if (image != null && image.sprite != null)
+            {
+                shown += " sprite=" + image.sprite.name;
+            }
+            Animator animator = tf.GetComponent<Animator>();
+            if (animator != null)
+            {
+                foreach (KeyValuePair<string, bool> flag in animator.bools)
+                {
+                    if (flag.Value)
+                    {
+                        shown += " " + flag.Key;
+                    }
+                }
+            }
             lines.Add(new string(' ', depth * 2) + tf.name + shown);
         }
         else if (depth == 0 || shown.Length > 0)

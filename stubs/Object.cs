@@ -570,7 +570,7 @@ namespace UnityEngine
             List<Behaviour> due = new List<Behaviour>();
             foreach (Behaviour b in behaviours)
             {
-                if (b.m_Started && FindMessage(b.GetType(), "Update") != null) due.Add(b);
+                if (b.m_Started && b.IsActiveAndEnabled && FindMessage(b.GetType(), "Update") != null) due.Add(b);
             }
             foreach (Behaviour b in due)
             {

@@ -66,12 +66,17 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// As the start program's open: the panel through UIManager, pushed on the back stack.
+    /// As the start program's open: the panel through UIManager, pushed on the back stack unless
+    /// it pushed itself.
     /// </summary>
     protected static GameObject Open(EnumUIType type)
     {
+        int pushed = Data.uiPanels.Count;
         UIManager.mInstance.OpenUI(type);
-        Data.uiPanels.Add(type);
+        if (Data.uiPanels.Count == pushed)
+        {
+            Data.uiPanels.Add(type);
+        }
         Engine.Frame();
         return Panel(type);
     }

@@ -51,6 +51,18 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void HomeBackKeyGoesBackAndDoesNotQuit()
+    {
+        UIManager.mInstance.CloseUI(EnumUIType.PanelMain);
+        Open(EnumUIType.FirstPagePanel);
+        Engine.PressKey(KeyCode.Escape);
+        Engine.Frame();
+        Assert.False(IsOpen(EnumUIType.FirstPagePanel));
+        Assert.True(IsOpen(EnumUIType.PanelMain));
+        Assert.False(Application.isQuitting);
+    }
+
+    [Fact]
     public void SignInBackReopensThePanelBeneath()
     {
         Open(EnumUIType.ChoiceLevelPanel);
