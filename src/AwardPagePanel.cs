@@ -3,12 +3,14 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Award page. Gold, diamonds and exp bought through the shop are granted when it opens; the other
-/// awards were granted by the panel that opened it.
+/// awards were granted by the panel that opened it. A gun award shows the gun's picture.
 /// </summary>
 public class AwardPagePanel : MonoBehaviour
 {
     public Button backBtn;
     public Text awardText;
+    public Image gunImg;
+    public Sprite[] gunSprites;
 
     void Start()
     {
@@ -30,7 +32,17 @@ public class AwardPagePanel : MonoBehaviour
                 break;
         }
         DataManager.Instance.SetSaveData();
-        awardText.text = DataManager.Instance.awardtype + " " + DataManager.Instance.awardNum;
+        bool isGun = DataManager.Instance.awardtype == AwardType.GetGun;
+        gunImg.gameObject.SetActive(isGun);
+        awardText.gameObject.SetActive(!isGun);
+        if (isGun)
+        {
+            gunImg.sprite = gunSprites[DataManager.Instance.gunsp];
+        }
+        else
+        {
+            awardText.text = DataManager.Instance.awardtype + " " + DataManager.Instance.awardNum;
+        }
     }
 
     void OnButtonClick(GameObject go, object _args, params object[] _params)

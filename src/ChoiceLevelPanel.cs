@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -21,15 +22,62 @@ public class ChoiceLevelPanel : MonoBehaviour
     public Text goldCount;
     public Text diamondCount;
     public Text expCount;
+    public Button recommendBtn;
+    public RecommendPanel recommendPanel;
 
     void Awake()
     {
         instance = this;
     }
 
+    void Start()
+    {
+        EventTriggerListener.Get(recommendBtn.gameObject).SetEventHandle(EnumTouchEventType.OnClick, OnButtonClick);
+    }
+
     void OnEnable()
     {
         isClick = true;
+        LevelMove[] levels = GetComponentsInChildren<LevelMove>(true);
+        for (int i = 0; i < levels.Length; i++)
+        {
+            levels[i].SetLevelShow();
+        }
+        LevelInfo[] links = GetComponentsInChildren<LevelInfo>(true);
+        for (int i = 0; i < links.Length; i++)
+        {
+            links[i].isUnclock = links[i].part <= DataManager.Instance.saveUnclockChapterI;
+            links[i].isPassLevel = links[i].part <= DataManager.Instance.GetPassLevelNum();
+        }
+    }
+
+    void Update()
+    {
+        TimeSpan left = DateTime.Today.AddDays(1) - DateTime.Now;
+        discountTimeStr.text = string.Format("{0:00}:{1:00}:{2:00}", left.Hours, left.Minutes, left.Seconds);
+    }
+
+    void OnButtonClick(GameObject go, object _args, params object[] _params)
+    {
+        if (go == recommendBtn.gameObject)
+        {
+            SetShowRecommend();
+        }
+    }
+
+    /// <summary>
+    /// Fills the discount offer from the day's discounted gun and opens it. The gun costs gold
+    /// when it has a gold price, else diamonds.
+    /// </summary>
+    public void SetShowRecommend()
+    {
+        ReconmendGun gun = DataManager.Instance.reconmendGun[DataManager.Instance.disCountGunIndex];
+        recommendPanel.gunSp = gun.gunImg;
+        recommendPanel.gunName = gun.gunName;
+        recommendPanel.starNum = gun.starNum;
+        recommendPanel.isGold = gun.goldPrice > 0;
+        recommendPanel.gunPrice = recommendPanel.isGold ? gun.goldPrice : gun.daimendPrice;
+        recommendPanel.gameObject.SetActive(true);
     }
 
     public void SetNomoreLevelTitle()

@@ -61,6 +61,7 @@ public class DataManager : MonoBehaviour
     {
         Instance = this;
         SetLoadData();
+        SetSaveData();
     }
 
     void Update()

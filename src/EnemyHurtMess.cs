@@ -80,7 +80,7 @@ public class EnemyHurtMess : MonoBehaviour
             vetZ = enemyVet.z;
             // A moving label rises by moveY over 0.5 s and never fades, because ishide is cleared
             // first.
-            if (isMove)
+            if (isMove && !isStopUpdate)
             {
                 isStopUpdate = true;
                 ishide = false;

@@ -45,8 +45,8 @@ public class PanelMain : MonoBehaviour
     public int count;
 
     /// <summary>
-    /// Copied from DataManager once in Start. The click check reads this copy, not the value saved
-    /// after the story plays.
+    /// Copied from DataManager once in Start. The click check reads DataManager's stored time, which
+    /// the story's start updates, as the panel is reused.
     /// </summary>
     private string lastShowStorytime;
 
@@ -101,7 +101,7 @@ public class PanelMain : MonoBehaviour
         if (go == startBtn.gameObject)
         {
             SoundManager.self.SetPlayUIBtnSound(SoundManager.self.uiBtnAudioClip[0]);
-            if(DataManager.Instance.JudgeTimeIsMoreOneDay(lastShowStorytime) == true)
+            if(DataManager.Instance.JudgeTimeIsMoreOneDay(DataManager.Instance.lastShowStorytime) == true)
             {
                 ClickShowStory();
                 // Stores the current time as a tick-count string and persists it, so the next
@@ -145,6 +145,9 @@ public class PanelMain : MonoBehaviour
     {
         // Stops a running typewriter so it cannot keep writing storyText after the panel closes.
         StopAllCoroutines();
+        story1.DOKill();
+        story2.DOKill();
+        story3.DOKill();
         story3.gameObject.SetActive(false);
         Singleton<UIManager>.mInstance.CloseUI(EnumUIType.PanelMain);
         Singleton<UIManager>.mInstance.OpenUI(EnumUIType.ChoiceLevelPanel);

@@ -14,6 +14,6 @@ public class PlayerManager : MonoBehaviour
     //波次奖励箱
     public void CreatWaveAwardBox()
     {
-        Instantiate(awardBox);
+        Instantiate(awardBox).SetActive(true);
     }
 }

@@ -8,4 +8,6 @@ public class ReconmendGun
     public int daimendPrice;
     public int gunId;
     public int gunTextureId;
+    public string gunName;
+    public int starNum;
 }

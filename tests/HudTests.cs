@@ -86,6 +86,20 @@ public class HudTests : GameTest
     }
 
     [Fact]
+    public void RisingDamageLabelRisesOnceAndStaysShown()
+    {
+        GameObject label = Find(game, "EnemyHurtMess");
+        label.GetComponent<EnemyHurtMess>().isMove = true;
+        label.GetComponent<EnemyHurtMess>().SetPostion(new GameObject("enemy").transform);
+        label.SetActive(true);
+        Engine.Frame();
+        float y = label.transform.position.y;
+        Engine.Wait(3);
+        Assert.Equal(y + 50, label.transform.position.y, 3);
+        Assert.Equal(1, label.GetComponent<Image>().color.a);
+    }
+
+    [Fact]
     public void SlideInMovesInPausedTimeShakesAndGoesBackOnDisable()
     {
         GameObject slide = Find(game, "IsOnEnableState");
@@ -104,6 +118,10 @@ public class HudTests : GameTest
         Assert.Equal(Vector3.zero, slide.transform.localPosition);
         slide.SetActive(false);
         Assert.Equal(new Vector3(-600, 0, 0), slide.transform.localPosition);
+
+        slide.SetActive(true);
+        Engine.Wait(0.5f);
+        Assert.Equal(Vector3.zero, slide.transform.localPosition);
     }
 
     [Fact]

@@ -174,7 +174,7 @@ public class InGameTests : GameTest
         Assert.Equal(1, Time.timeScale);
         Assert.Equal("4", TextOf(game, "bociText"));
         Assert.Equal(120, Data._savePlayers.curEp);
-        Assert.Single(Array.FindAll(SceneManager.GetActiveScene().GetRootGameObjects(), go => go.name == "awardBox"));
+        Assert.True(Array.Find(SceneManager.GetActiveScene().GetRootGameObjects(), go => go.name == "awardBox").activeSelf);
 
         endless.SetActive(true);
         Tap(endless, "quitGame");

@@ -51,6 +51,8 @@ public class RoleTests : GameTest
     public void ExpBarFillsAndCarriesTheOverflowThroughTwoLevelsWithOneUpgradePanel()
     {
         GameObject bar = Find(Open(EnumUIType.ChoiceLevelPanel), "HPAndEPShow");
+        Assert.Equal("Lv.0", TextOf(bar, "RoleLevel"));
+        Assert.Equal("0/500", TextOf(bar, "EPText"));
         Data.awardtype = AwardType.AwardEXP;
         Data.awardNum = 1350;
         Open(EnumUIType.AwardPagePanel);
@@ -76,7 +78,6 @@ public class RoleTests : GameTest
     {
         Data._savePlayers.level = 14;
         Data._savePlayers.curEp = 9000;
-        Data.isShowExpup = true;
         GameObject bar = Find(Open(EnumUIType.ChoiceLevelPanel), "HPAndEPShow");
         Engine.Wait(15);
         Assert.Equal(15, Data._savePlayers.level);
@@ -89,10 +90,15 @@ public class RoleTests : GameTest
     [Fact]
     public void RoleLevelShowsTheSavedExpAndStripLength()
     {
+        GameObject show = Find(Open(EnumUIType.SelectGunPanel), "ShowRoleLV");
+        Assert.Equal("500", TextOf(show, "totalExp"));
+        Assert.Equal(0, Find(show, "ExpStrip").GetComponent<RectTransform>().sizeDelta.x);
+
         Data._savePlayers.level = 2;
         Data._savePlayers.curEp = 250;
         Data.SetSaveData();
-        GameObject show = Find(Open(EnumUIType.SelectGunPanel), "ShowRoleLV");
+        Restart();
+        show = Find(Open(EnumUIType.SelectGunPanel), "ShowRoleLV");
         Assert.Equal("2", TextOf(show, "lv"));
         Assert.Equal("250", TextOf(show, "nowExp"));
         Assert.Equal("1000", TextOf(show, "totalExp"));

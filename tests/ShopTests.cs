@@ -65,15 +65,19 @@ public class ShopTests : GameTest
         Assert.Equal(1500, Data._savePlayers.curEp);
         Tap(Panel(EnumUIType.AwardPagePanel), "backBtn");
         Data.diamondNum = 150;
-        Tap(shop, "expBagDoubleBtn");
+        Tap(shop, "expBagDoubleObj/expBagDoubleBtn");
         Assert.Equal(2, Data.awardExpDouble);
         Assert.False(panel.expBagDoubleObj.activeSelf);
         Tap(Panel(EnumUIType.AwardPagePanel), "backBtn");
-        Tap(shop, "expVipBtn");
+        Tap(shop, "vipOffer/expVipBtn");
         Assert.Equal(0, Data.diamondNum);
         Assert.False(panel.expVipObj.activeSelf);
         Assert.True(GMGSDK.isVIP);
         Tap(Panel(EnumUIType.AwardPagePanel), "backBtn");
+        Data.diamondNum = 150;
+        Tap(shop, "vipOffer/expVipBtn");
+        Tap(shop, "expBagDoubleObj/expBagDoubleBtn");
+        Assert.Equal(150, Data.diamondNum);
 
         Time.timeScale = 0;
         Tap(shop, "backBtn");
@@ -87,7 +91,7 @@ public class ShopTests : GameTest
     {
         GameObject shop = Open(EnumUIType.GoldAndDiamondShopPanel);
         Data.diamondNum = 10;
-        foreach (string offer in new[] { "expBagBtn", "expBagDoubleBtn", "expVipBtn" })
+        foreach (string offer in new[] { "expBagBtn", "expBagDoubleObj/expBagDoubleBtn", "vipOffer/expVipBtn" })
         {
             Find(shop, "tip").SetActive(false);
             Tap(shop, offer);
@@ -178,54 +182,68 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void DiscountOfferWaitsForItsAnimationThenBuysWithDiamondsOrGold()
+    public void DiscountOfferOpensFromItsButtonWaitsForItsAnimationThenBuysWithGoldOrDiamonds()
     {
-        GameObject offer = Find(Open(EnumUIType.ChoiceLevelPanel), "RecommendPanel");
-        Offer(offer, 1, false);
+        GameObject choice = Open(EnumUIType.ChoiceLevelPanel);
+        GameObject offer = Find(choice, "RecommendPanel");
+        Tap(choice, "recommendBtn");
+        Assert.Equal("Storm Rifle", TextOf(offer, "gunNameText"));
+        Assert.Equal("3000", TextOf(offer, "gunPriceText"));
+        Assert.True(Find(offer, "goldImg").activeSelf);
+        Assert.False(Find(offer, "star3").activeSelf);
+        Assert.Matches(@"^\d\d:\d\d:\d\d$", TextOf(offer, "discountTime"));
         Engine.Wait(0.1f);
         Tap(offer, "buyBtn");
-        Assert.Equal(200, Data.diamondNum);
+        Assert.Equal(5000, Data.goldNum);
         Engine.Wait(0.4f);
-        Tap(offer, "buyBtn");
-        Assert.Equal(50, Data.diamondNum);
-        Assert.True(Data._savePlayers.haveGuns[7].isHave);
-        Assert.True(IsOpen(EnumUIType.AwardPagePanel));
-        Engine.Wait(0.6f);
-        Assert.False(offer.activeSelf);
-
-        Offer(offer, 0, true);
-        Engine.Wait(0.5f);
         Tap(offer, "buyBtn");
         Assert.Equal(2000, Data.goldNum);
         Assert.True(Data._savePlayers.haveGuns[6].isHave);
         Engine.Wait(0.6f);
+        Assert.False(offer.activeSelf);
 
-        Offer(offer, 0, true);
+        Data._savePlayers.haveGuns[6].isHave = false;
+        Data.reconmendGun[0].goldPrice = 0;
+        Data.reconmendGun[0].daimendPrice = 150;
+        Tap(choice, "recommendBtn");
+        Assert.True(Find(offer, "diamondImg").activeSelf);
+        Engine.Wait(0.5f);
+        Tap(offer, "buyBtn");
+        Assert.Equal(50, Data.diamondNum);
+        Assert.True(Data._savePlayers.haveGuns[6].isHave);
+        Assert.Equal("gun6", Find(Panel(EnumUIType.AwardPagePanel), "gunImg").GetComponent<Image>().sprite.name);
+        Assert.False(Find(Panel(EnumUIType.AwardPagePanel), "awardText").activeSelf);
+        Engine.Wait(0.6f);
+
+        Tap(choice, "recommendBtn");
         Engine.Wait(0.5f);
         Tap(offer, "backBtn");
         Engine.Wait(0.6f);
         Assert.False(offer.activeSelf);
-        Assert.Equal(2000, Data.goldNum);
+        Assert.Equal(50, Data.diamondNum);
     }
 
     [Fact]
-    public void DiscountOfferShortOfDiamondsOrGoldOpensTheShop()
+    public void DiscountOfferShortOfGoldOrDiamondsOpensTheShop()
     {
-        GameObject offer = Find(Open(EnumUIType.ChoiceLevelPanel), "RecommendPanel");
-        Data.diamondNum = 149;
-        Offer(offer, 1, false);
+        GameObject choice = Open(EnumUIType.ChoiceLevelPanel);
+        GameObject offer = Find(choice, "RecommendPanel");
+        Data.goldNum = 2999;
+        Tap(choice, "recommendBtn");
         Engine.Wait(0.5f);
         Tap(offer, "buyBtn");
         Assert.True(IsOpen(EnumUIType.GoldAndDiamondShopPanel));
         Tap(Panel(EnumUIType.GoldAndDiamondShopPanel), "backBtn");
         Engine.Wait(0.6f);
 
-        Data.goldNum = 2999;
-        Offer(offer, 0, true);
+        Data.diamondNum = 149;
+        Data.reconmendGun[0].goldPrice = 0;
+        Data.reconmendGun[0].daimendPrice = 150;
+        Tap(choice, "recommendBtn");
         Engine.Wait(0.5f);
         Tap(offer, "buyBtn");
         Assert.True(IsOpen(EnumUIType.GoldAndDiamondShopPanel));
-        Assert.False(Data._savePlayers.haveGuns[6].isHave || Data._savePlayers.haveGuns[7].isHave);
+        Assert.False(Data._savePlayers.haveGuns[6].isHave);
         Assert.Equal(149, Data.diamondNum);
         Assert.Equal(2999, Data.goldNum);
         Assert.False(IsOpen(EnumUIType.AwardPagePanel));
@@ -235,8 +253,8 @@ public class ShopTests : GameTest
     public void PurchasesSurviveARestart()
     {
         GameObject shop = Open(EnumUIType.GoldAndDiamondShopPanel);
-        Tap(shop, "expBagDoubleBtn");
-        Tap(shop, "expVipBtn");
+        Tap(shop, "expBagDoubleObj/expBagDoubleBtn");
+        Tap(shop, "vipOffer/expVipBtn");
         Tap(Open(EnumUIType.GunStorePagePanel), "Gun1/gunGoldBuy");
 
         Restart();
@@ -252,17 +270,5 @@ public class ShopTests : GameTest
         Restart();
         Assert.Equal(1, Data._savePlayers.selectGunIs);
         Assert.True(Data._savePlayers.haveGuns[1].isUse);
-    }
-
-    private static void Offer(GameObject offer, int index, bool gold)
-    {
-        ReconmendGun gun = Data.reconmendGun[index];
-        RecommendPanel recommend = offer.GetComponent<RecommendPanel>();
-        Data.disCountGunIndex = index;
-        recommend.gunID = gun.gunId;
-        recommend.gunSp = gun.gunImg;
-        recommend.isGold = gold;
-        recommend.gunPrice = gold ? gun.goldPrice : gun.daimendPrice;
-        offer.SetActive(true);
     }
 }

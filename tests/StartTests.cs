@@ -46,6 +46,12 @@ public class TitleTests : GameTest
         Assert.True(IsOpen(EnumUIType.ChoiceLevelPanel));
         Assert.False(Data.JudgeTimeIsMoreOneDay(PlayerPrefs.GetString("lastShowStorytime")));
 
+        UIManager.mInstance.CloseUI(EnumUIType.ChoiceLevelPanel);
+        UIManager.mInstance.OpenUI(EnumUIType.PanelMain);
+        Tap(main, "startBtn");
+        Assert.False(main.activeSelf);
+        Assert.True(IsOpen(EnumUIType.ChoiceLevelPanel));
+
         Restart();
         main = Panel(EnumUIType.PanelMain);
         Tap(main, "startBtn");
@@ -66,6 +72,8 @@ public class TitleTests : GameTest
         Tap(main, "breakBtn");
         Assert.False(main.activeSelf);
         Assert.True(IsOpen(EnumUIType.ChoiceLevelPanel));
+        Engine.Wait(10);
+        Assert.Equal(new[] { EnumUIType.PanelMain, EnumUIType.ChoiceLevelPanel }, Data.uiPanels);
     }
 
     [Fact]
