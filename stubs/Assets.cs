@@ -14,11 +14,6 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        public TextAsset()
-        {
-            text = "";
-        }
-
         public TextAsset(string text)
         {
             this.text = text ?? "";

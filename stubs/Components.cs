@@ -6,8 +6,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop;
-        public List<AudioClip> played = new List<AudioClip>();
         private float m_Volume = 1f;
 
         public float volume
@@ -18,12 +16,10 @@ namespace UnityEngine
 
         public void Play()
         {
-            played.Add(clip);
         }
 
         public void PlayOneShot(AudioClip clip)
         {
-            played.Add(clip);
         }
     }
 
@@ -47,16 +43,6 @@ namespace UnityEngine
     {
         public Material[] materials = { new Material() };
         public int sortingOrder;
-
-        public Material material
-        {
-            get { return materials.Length > 0 ? materials[0] : null; }
-            set
-            {
-                if (materials.Length == 0) materials = new Material[1];
-                materials[0] = value;
-            }
-        }
     }
 
     public class MeshRenderer : Renderer
@@ -64,10 +50,6 @@ namespace UnityEngine
     }
 
     public class Collider : Component
-    {
-    }
-
-    public class BoxCollider : Collider
     {
     }
 

@@ -11,17 +11,13 @@ namespace DG.Tweening
     public enum LoopType
     {
         Restart,
-        Yoyo,
-        Incremental
+        Yoyo
     }
 
     public enum Ease
     {
         Unset,
-        Linear,
-        InQuad,
-        OutQuad,
-        InOutQuad
+        OutQuad
     }
 
     public class Tween
@@ -31,7 +27,6 @@ namespace DG.Tweening
         internal bool unscaled;
         internal int loops = 1;
         internal LoopType loopType = LoopType.Restart;
-        internal Ease ease = Ease.OutQuad;
         internal TweenCallback onComplete;
         internal bool killed;
         internal int madeInFrame;
@@ -46,32 +41,14 @@ namespace DG.Tweening
             madeInFrame = Engine.frameCount;
         }
 
-        private static float Eased(Ease ease, float t)
+        private static float Eased(float t)
         {
-            switch (ease)
-            {
-                case Ease.Linear:
-                    return t;
-                case Ease.InQuad:
-                    return t * t;
-                case Ease.InOutQuad:
-                    return t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
-                default:
-                    return -t * (t - 2f);
-            }
+            return -t * (t - 2f);
         }
 
         private float FinalPosition()
         {
-            switch (loopType)
-            {
-                case LoopType.Yoyo:
-                    return loops > 0 && loops % 2 == 0 ? 0f : 1f;
-                case LoopType.Incremental:
-                    return loops > 0 ? loops : 1f;
-                default:
-                    return 1f;
-            }
+            return loopType == LoopType.Yoyo && loops > 0 && loops % 2 == 0 ? 0f : 1f;
         }
 
         internal void Advance()
@@ -85,20 +62,7 @@ namespace DG.Tweening
             double loopsDone = Math.Floor(elapsed / duration + 1e-9);
             int index = (int)loopsDone;
             float fraction = (float)Math.Max(0.0, Math.Min(1.0, elapsed / duration - loopsDone));
-            float position;
-            switch (loopType)
-            {
-                case LoopType.Yoyo:
-                    position = index % 2 == 0 ? Eased(ease, fraction) : Eased(ease, 1f - fraction);
-                    break;
-                case LoopType.Incremental:
-                    position = index + Eased(ease, fraction);
-                    break;
-                default:
-                    position = Eased(ease, fraction);
-                    break;
-            }
-            apply(position);
+            apply(loopType == LoopType.Yoyo && index % 2 == 1 ? Eased(1f - fraction) : Eased(fraction));
         }
 
         internal void Complete()
@@ -129,18 +93,6 @@ namespace DG.Tweening
     public static class DOTween
     {
         internal static readonly List<Tween> tweens = new List<Tween>();
-
-        public static int KillAll()
-        {
-            int n = 0;
-            foreach (Tween t in tweens)
-            {
-                if (!t.killed) n++;
-                t.killed = true;
-            }
-            tweens.Clear();
-            return n;
-        }
 
         internal static int Kill(UnityEngine.Object target, bool complete)
         {
@@ -193,11 +145,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetLoops<T>(this T t, int loops) where T : Tween
-        {
-            return SetLoops(t, loops, LoopType.Restart);
-        }
-
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
         {
             t.loops = loops < 0 ? -1 : (loops == 0 ? 1 : loops);
@@ -207,7 +154,6 @@ namespace DG.Tweening
 
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            t.ease = ease == Ease.Unset ? Ease.OutQuad : ease;
             return t;
         }
 
@@ -225,16 +171,6 @@ namespace DG.Tweening
             return a + (b - a) * p;
         }
 
-        private static float Snap(float v, bool snapping)
-        {
-            return snapping ? (float)Math.Round(v) : v;
-        }
-
-        private static Vector3 Snap(Vector3 v, bool snapping)
-        {
-            return snapping ? new Vector3(Snap(v.x, true), Snap(v.y, true), Snap(v.z, true)) : v;
-        }
-
         private static float ShortestTurn(float from, float to)
         {
             float d = (to - from) % 360f;
@@ -243,10 +179,10 @@ namespace DG.Tweening
             return d;
         }
 
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 start = target.localPosition;
-            return new Tweener(target, duration, p => target.localPosition = Snap(Vector3.LerpUnclamped(start, endValue, p), snapping));
+            return new Tweener(target, duration, p => target.localPosition = Vector3.LerpUnclamped(start, endValue, p));
         }
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
@@ -255,18 +191,18 @@ namespace DG.Tweening
             return new Tweener(target, duration, p =>
             {
                 Vector3 v = target.localPosition;
-                v.x = Snap(Lerp(start, endValue, p), snapping);
+                v.x = Lerp(start, endValue, p);
                 target.localPosition = v;
             });
         }
 
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
             float start = target.position.y;
             return new Tweener(target, duration, p =>
             {
                 Vector3 v = target.position;
-                v.y = Snap(Lerp(start, endValue, p), snapping);
+                v.y = Lerp(start, endValue, p);
                 target.position = v;
             });
         }
@@ -318,12 +254,6 @@ namespace DG.Tweening
         public static Tweener DOFade(this RawImage target, float endValue, float duration)
         {
             return Fade(target, endValue, duration);
-        }
-
-        public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
-        {
-            float start = target.alpha;
-            return new Tweener(target, duration, p => target.alpha = Lerp(start, endValue, p));
         }
     }
 }

@@ -55,13 +55,11 @@ namespace UnityEngine
 
     public static class Time
     {
-        private static double scaledTime;
         private static double realTime;
         private static float scale = 1f;
 
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float time { get { return (float)scaledTime; } }
         public static float realtimeSinceStartup { get { return (float)realTime; } }
 
         public static float timeScale
@@ -75,12 +73,10 @@ namespace UnityEngine
             unscaledDeltaTime = Engine.FrameTime;
             deltaTime = Engine.FrameTime * scale;
             realTime += Engine.FrameTime;
-            scaledTime += deltaTime;
         }
 
         internal static void Clear()
         {
-            scaledTime = 0;
             realTime = 0;
             scale = 1f;
             deltaTime = 0f;
@@ -207,8 +203,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) { values[key] = value ?? ""; }
 
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-
-        public static void DeleteKey(string key) { values.Remove(key); }
 
         public static void DeleteAll() { values.Clear(); }
 

@@ -17,7 +17,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 delta;
-        public Vector2 position;
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {

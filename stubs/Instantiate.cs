@@ -18,12 +18,11 @@ namespace UnityEngine
             public int GetHashCode(object o) { return RuntimeHelpers.GetHashCode(o); }
         }
 
-        internal static Object Instantiate(Object original, Transform parent)
+        internal static Object Instantiate(Object original)
         {
             if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject go = original as GameObject;
             Component comp = original as Component;
-            if (go == null && comp == null) return CopyAsset(original);
 
             GameObject source = go ?? comp.m_GameObject;
             Dictionary<object, object> map = new Dictionary<object, object>(new Identity());
@@ -31,24 +30,10 @@ namespace UnityEngine
             GameObject clone = CloneObject(source, null, map, pairs);
             foreach (KeyValuePair<Component, Component> pair in pairs) CopyComponent(pair.Key, pair.Value, map);
 
-            if (IsNull(parent)) parent = null;
-            if (parent != null)
-            {
-                clone.m_Transform.m_Parent = parent;
-                parent.m_Children.Add(clone.m_Transform);
-            }
-            else
-            {
-                Runtime.roots.Add(clone);
-            }
+            Runtime.roots.Add(clone);
             Runtime.MakeLive(clone);
             if (clone.activeInHierarchy) Runtime.Activate(clone);
             return go != null ? clone : (Object)map[comp];
-        }
-
-        private static bool IsNull(Object o)
-        {
-            return Object.IsNull(o);
         }
 
         private static GameObject CloneObject(GameObject source, GameObject parent, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs)
@@ -162,16 +147,6 @@ namespace UnityEngine
                 return copy;
             }
             return value;
-        }
-
-        private static Object CopyAsset(Object original)
-        {
-            Material m = original as Material;
-            if (m != null) return m.Copy();
-            Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-            copy.m_Name = original.m_Name;
-            CopyFields(original, copy, original.GetType(), new Dictionary<object, object>(new Identity()));
-            return copy;
         }
     }
 }

@@ -112,13 +112,6 @@ namespace UnityEngine
             }
         }
 
-        public static T FromJson<T>(string json)
-        {
-            object obj = Serialization.NewInstance(typeof(T));
-            obj = Overwrite(json, obj);
-            return (T)obj;
-        }
-
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             if (objectToOverwrite == null) throw new ArgumentNullException("objectToOverwrite");

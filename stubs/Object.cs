@@ -44,11 +44,6 @@ namespace UnityEngine
             return !(x == y);
         }
 
-        public static implicit operator bool(Object exists)
-        {
-            return !IsNull(exists);
-        }
-
         public override bool Equals(object other)
         {
             Object o = other as Object;
@@ -61,24 +56,9 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Instantiate(original, null);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Instantiate(original, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent);
+            return (T)Cloner.Instantiate(original);
         }
 
         public static void Destroy(Object obj)
@@ -95,10 +75,6 @@ namespace UnityEngine
         internal bool m_Live;
 
         public int layer;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name) : this(name, true)
         {
@@ -192,25 +168,10 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
-        {
-            List<T> found = new List<T>();
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && c is T) found.Add((T)(object)c);
-            }
-            return found.ToArray();
-        }
-
         public T GetComponentInChildren<T>()
         {
             T[] all = GetComponentsInChildren<T>(false);
             return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -348,17 +309,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-
-        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-
-        public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-
-        public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(false); }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-
-        public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -367,17 +318,6 @@ namespace UnityEngine
         internal bool m_Awoken;
         internal bool m_EnableCalled;
         internal bool m_Started;
-
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set
-            {
-                if (m_Enabled == value) return;
-                m_Enabled = value;
-                Runtime.EnabledChanged(this);
-            }
-        }
 
         internal bool IsActiveAndEnabled
         {
@@ -400,11 +340,6 @@ namespace UnityEngine
                 return null;
             }
             return Coroutines.Start(this, routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) Coroutines.Stop(routine);
         }
 
         public void StopAllCoroutines()
@@ -496,20 +431,6 @@ namespace UnityEngine
                     MonoBehaviour mb = b as MonoBehaviour;
                     if (mb != null && !o.activeInHierarchy) Coroutines.StopAll(mb);
                 }
-            }
-        }
-
-        internal static void EnabledChanged(Behaviour b)
-        {
-            if (b.m_Destroyed || b.m_GameObject == null || !b.m_GameObject.activeInHierarchy) return;
-            if (b.m_Enabled)
-            {
-                WakeUp(b);
-            }
-            else if (b.m_EnableCalled)
-            {
-                b.m_EnableCalled = false;
-                Call(b, "OnDisable");
             }
         }
 

@@ -5,7 +5,7 @@
 //   {"name": "x", "active": true, "position": [x, y, z], "layer": 0,
 //    "components": {"TypeName": {"field": value, ...}, ...}, "children": [ ... ]}
 // Every key may be left out; the root's name defaults to the file's name, a child's to "GameObject".
-// "Transform"/"RectTransform" entries add nothing; "sizeDelta": [w, h] may be given under either.
+// The transform takes no entry of its own: "position" sets it, and no prefab file has a "Transform" entry.
 // All objects and components of the file are made first, then fields are filled, so paths can point anywhere.
 //
 // Fields filled: public instance fields and [SerializeField] non-public ones (not static, readonly or [NonSerialized]);
@@ -176,11 +176,6 @@ namespace UnityEngine
                 if (el.ValueKind != JsonValueKind.Object) throw Error(ctx, where + ": \"components\" must be an object");
                 foreach (JsonProperty prop in el.EnumerateObject())
                 {
-                    if (prop.Name == "Transform" || prop.Name == "RectTransform")
-                    {
-                        ReadTransform(go, prop.Value, ctx, where);
-                        continue;
-                    }
                     Type t = ComponentType(prop.Name);
                     if (t == null) throw Error(ctx, where + ": unknown component type \"" + prop.Name + "\"");
                     if (t.IsAbstract) throw Error(ctx, where + ": component type \"" + prop.Name + "\" is abstract");
@@ -196,17 +191,6 @@ namespace UnityEngine
                 foreach (JsonElement child in el.EnumerateArray()) Build(child, go, "GameObject", pending, ctx);
             }
             return go;
-        }
-
-        private static void ReadTransform(GameObject go, JsonElement fields, Context ctx, string where)
-        {
-            if (fields.ValueKind == JsonValueKind.Null) return;
-            if (fields.ValueKind != JsonValueKind.Object) throw Error(ctx, where + ": the fields of RectTransform must be an object");
-            foreach (JsonProperty prop in fields.EnumerateObject())
-            {
-                if (prop.Name != "sizeDelta") throw Error(ctx, where + ": RectTransform takes only \"sizeDelta\", not \"" + prop.Name + "\"");
-                go.m_Transform.sizeDelta = (Vector2)ToVector(prop.Value, 2, 2, ctx, where + ".sizeDelta");
-            }
         }
 
         private static string PathOf(GameObject go)
@@ -310,11 +294,6 @@ namespace UnityEngine
         private static bool IsAsset(Type t)
         {
             return typeof(Object).IsAssignableFrom(t) && t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t);
-        }
-
-        private static string Slot(object target, string name)
-        {
-            return target.GetType().Name + "." + name;
         }
 
         private static void FillObject(object target, Type type, JsonElement json, GameObject owner, string prefix, int depth, bool placeholders, Context ctx)

@@ -42,16 +42,9 @@ namespace UnityEngine
             set { m_LocalRotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return localEulerAngles; }
-            set { localEulerAngles = value; }
-        }
-
         public Transform parent
         {
             get { return m_Parent; }
-            set { SetParent(value); }
         }
 
         public int childCount { get { return m_Children.Count; } }
