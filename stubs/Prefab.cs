@@ -9,7 +9,7 @@
 // All objects and components of the file are made first, then fields are filled, so paths can point anywhere.
 //
 // Fields filled: public instance fields and [SerializeField] non-public ones (not static, readonly or [NonSerialized]);
-// on Unity's own components (Image, Text, Slider...) their public settable properties too (e.g. "value", "enabled").
+// on Unity's own components (Image, Text, Slider...) their public settable properties too (e.g. "value", "text").
 // Values: numbers, bools, strings, enums by name (or number), [x,y] / [x,y,z] / [r,g,b(,a)] for Vector2 / Vector3 / Color,
 // arrays and List<T> of these, JSON objects for [Serializable] classes and structs (same rules inside).
 // A reference (GameObject, Transform, any Component type, project behaviours too) is a path from the prefab's root:
