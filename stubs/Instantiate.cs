@@ -77,8 +77,6 @@ namespace UnityEngine
 
         private static void CopyComponent(Component from, Component to, Dictionary<object, object> map)
         {
-            Behaviour fb = from as Behaviour;
-            if (fb != null) ((Behaviour)to).m_Enabled = fb.m_Enabled;
             CopyFields(from, to, from.GetType(), map);
             Renderer r = to as Renderer;
             if (r != null && r.materials != null)

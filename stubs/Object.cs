@@ -314,14 +314,13 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        internal bool m_Enabled = true;
         internal bool m_Awoken;
         internal bool m_EnableCalled;
         internal bool m_Started;
 
         internal bool IsActiveAndEnabled
         {
-            get { return m_Enabled && !m_Destroyed && m_GameObject != null && m_GameObject.activeInHierarchy; }
+            get { return !m_Destroyed && m_GameObject != null && m_GameObject.activeInHierarchy; }
         }
     }
 
@@ -407,7 +406,7 @@ namespace UnityEngine
                 b.m_Awoken = true;
                 Call(b, "Awake");
             }
-            if (b.m_Enabled && !b.m_EnableCalled && !b.m_Destroyed && b.m_GameObject.activeInHierarchy)
+            if (!b.m_EnableCalled && !b.m_Destroyed && b.m_GameObject.activeInHierarchy)
             {
                 b.m_EnableCalled = true;
                 Call(b, "OnEnable");
