@@ -115,7 +115,7 @@ public class FirstPagePanel : MonoBehaviour
         SoundManager.self.SetPlayUIBtnSound(SoundManager.self.uiBtnAudioClip[2]);
         // Requires a non-empty uiPanels; with an empty list the index is -1 and the call throws.
         Singleton<UIManager>.mInstance.CloseUI(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
-        DataManager.Instance.uiPanels.Remove(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
+        DataManager.Instance.uiPanels.RemoveAt(DataManager.Instance.uiPanels.Count - 1);
         Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelMain);
     }
 

@@ -120,7 +120,7 @@ public class GoldAndDiamondShopPanel : MonoBehaviour {
     {
         SoundManager.self.SetPlayUIBtnSound(SoundManager.self.uiBtnAudioClip[2]);
         UIManager.mInstance.CloseUI(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
-        DataManager.Instance.uiPanels.Remove(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
+        DataManager.Instance.uiPanels.RemoveAt(DataManager.Instance.uiPanels.Count - 1);
         UIManager.mInstance.OpenUI(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
         // Unpauses the game if it was paused while the shop was open.
         if (Time.timeScale == 0)

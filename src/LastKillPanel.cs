@@ -108,7 +108,7 @@ public class LastKillPanel : MonoBehaviour
             skillNumImgs[0].gameObject.SetActive(true);
         }
         int two = (skillNum % 100) / 10;
-        if (two == 0)
+        if (two == 0 && one == 0)
         {
             skillNumImgs[1].gameObject.SetActive(false);
         }

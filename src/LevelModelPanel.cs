@@ -54,7 +54,7 @@ public class LevelModelPanel : MonoBehaviour
         // uiPanels works as a stack: the top panel is closed and popped, then the new top is
         // reopened. At least two entries are needed, or the last index goes out of range.
         Singleton<UIManager>.mInstance.CloseUI(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
-        DataManager.Instance.uiPanels.Remove(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
+        DataManager.Instance.uiPanels.RemoveAt(DataManager.Instance.uiPanels.Count - 1);
         Singleton<UIManager>.mInstance.OpenUI(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
 
     }

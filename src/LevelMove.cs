@@ -35,11 +35,11 @@ public class LevelMove : MonoBehaviour
         //按关卡解锁
         if (levelID <= DataManager.Instance.saveUnclockChapterI)
         {
-            isUnClock = false;
+            isUnClock = true;
         }
         else
         {
-            isUnClock = true;
+            isUnClock = false;
         }
     }
     

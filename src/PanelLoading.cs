@@ -95,7 +95,7 @@ public class PanelLoading : MonoBehaviour
         yield return new WaitForEndOfFrame();
         AsyncOperation SceneAsyncOperation = new AsyncOperation();
         SceneAsyncOperation = SceneManager.LoadSceneAsync(sceneStr);
-        while (SceneAsyncOperation.isDone)
+        while (!SceneAsyncOperation.isDone)
         {
             ToProgress = SceneAsyncOperation.progress;
             // Steps the shown bar up by 0.01 per frame until it reaches the reported progress, so
@@ -108,6 +108,7 @@ public class PanelLoading : MonoBehaviour
                 progressNum.text = ((int)(progressImg.fillAmount * 100)).ToString() + "%";
                 yield return null;
             }
+            yield return null;
         }
         ToProgress = 1.0f;
         // Advances the counter by 0.02 per frame without redrawing the bar. This adds a short

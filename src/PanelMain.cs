@@ -210,7 +210,8 @@ public class PanelMain : MonoBehaviour
         // not start scene 2 a second time.
         story1.DOKill();
         story2.gameObject.SetActive(true);
-        // Restores full text alpha at once after the previous scene faded it out.
+        // Stops the previous scene's text fade and restores full text alpha at once.
+        storyText.DOKill();
         storyText.DOFade(1, 0);
         // Stops the previous typewriter so two of them never write into storyText together.
         StopAllCoroutines();
@@ -230,6 +231,7 @@ public class PanelMain : MonoBehaviour
         story2.gameObject.SetActive(false);
         story2.DOKill();
         story3.gameObject.SetActive(true);
+        storyText.DOKill();
         storyText.DOFade(1, 0);
         StopAllCoroutines();
         ShowStoryText(storytexts[2]);

@@ -68,7 +68,7 @@ public class PanelTutorial :MonoBehaviour
         curTeachStage._teachStep = teachMove;
         if (curTeachStage.isRoteFiger)
         {
-            handParentRTF.transform.localRotation =new Quaternion(0,0,0,0);
+            handParentRTF.transform.localRotation =Quaternion.identity;
         }
         SetShowCurTeach(teachMove);
     }

@@ -18,8 +18,8 @@ public class RecommendPanel : MonoBehaviour
     public Transform WingLetf;
     public Transform WingRight;
     /// <summary>
-    /// Stays false until the opening wing tween completes and is reset on each enable. Buy and Back
-    /// are ignored while it is false.
+    /// Stays false until the opening wing tween completes, and is cleared again on each enable and
+    /// when Back starts closing. Buy and Back are ignored while it is false.
     /// </summary>
     private bool isClick;
     [System.NonSerialized]
@@ -247,6 +247,7 @@ public class RecommendPanel : MonoBehaviour
         // deactivated.
         if (isClick == true)
         {
+            isClick = false;
             SoundManager.self.SetPlayUIBtnSound(SoundManager.self.uiBtnAudioClip[2]);
             WingLetf.transform.DOLocalRotate(new Vector3(0, 0, -98f), 0.2f);
             WingRight.transform.DOLocalRotate(new Vector3(0, 180, -98f), 0.2f).OnComplete(() =>

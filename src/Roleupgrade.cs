@@ -216,9 +216,7 @@ public class Roleupgrade : MonoBehaviour
         // Treats uiPanels as a stack: close the top, drop it, then reopen the new top. It needs at
         // least two entries, or reading the last index throws.
         UIManager.mInstance.CloseUI(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
-        // List.Remove drops the first equal entry, so the top goes only if that panel type is not
-        // also lower in the list.
-        DataManager.Instance.uiPanels.Remove(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
+        DataManager.Instance.uiPanels.RemoveAt(DataManager.Instance.uiPanels.Count - 1);
         UIManager.mInstance.OpenUI(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
     }/**防止这个方法过快点击**/
 
@@ -251,6 +249,9 @@ public class Roleupgrade : MonoBehaviour
                 if (DataManager.Instance.goldNum - costCoin >= 0 && DataManager.Instance.diamondNum - costDaimond >= 0)
                 {
                     SoundManager.self.SetPlayUIBtnSound(SoundManager.self.uiBtnAudioClip[4]);
+                    DataManager.Instance.goldNum -= costCoin;
+                    DataManager.Instance.diamondNum -= costDaimond;
+                    curRoleLV++;
                     efectGameobj.SetActive(true);
                     SetRoleInit();
                     StartCoroutine(WaitForTiem());

@@ -195,7 +195,7 @@ public class SelecetGunPanel : MonoBehaviour
         SoundManager.self.SetPlayUIBtnSound(SoundManager.self.uiBtnAudioClip[2]);
         // Pops the top of uiPanels but always opens PanelMain next. Needs a non-empty list.
         UIManager.mInstance.CloseUI(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
-        DataManager.Instance.uiPanels.Remove(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
+        DataManager.Instance.uiPanels.RemoveAt(DataManager.Instance.uiPanels.Count - 1);
         UIManager.mInstance.OpenUI(EnumUIType.PanelMain);
     }
     /// <summary>

@@ -58,7 +58,7 @@ public class SevensDaySignInPagePanel : MonoBehaviour
     {
         SoundManager.self.SetPlayUIBtnSound(SoundManager.self.uiBtnAudioClip[2]);
         UIManager.mInstance.CloseUI(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
-        DataManager.Instance.uiPanels.Remove(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
+        DataManager.Instance.uiPanels.RemoveAt(DataManager.Instance.uiPanels.Count - 1);
         // Reopens the panel that was beneath. Needs at least two entries in uiPanels.
         UIManager.mInstance.OpenUI(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
         DataManager.Instance.isNext = true;

@@ -155,14 +155,14 @@ public class MenuTests : GameTest
         GameObject choice = Open(EnumUIType.ChoiceLevelPanel);
         LevelInfo link = Find(choice, "Pages/Page1/Link2").GetComponent<LevelInfo>();
         Assert.Same(link.levelSprites[1], link.GetComponent<Image>().sprite);
-        Assert.True(Find(choice, "Pages/Page1/Level2").GetComponent<LevelMove>().isUnClock);
+        Assert.False(Find(choice, "Pages/Page1/Level2").GetComponent<LevelMove>().isUnClock);
 
         UIManager.mInstance.CloseUI(EnumUIType.ChoiceLevelPanel);
         Data.saveUnclockChapterI = 3;
         UIManager.mInstance.OpenUI(EnumUIType.ChoiceLevelPanel);
         Engine.Frame();
-        Assert.False(Find(choice, "Pages/Page1/Level3").GetComponent<LevelMove>().isUnClock);
-        Assert.True(Find(choice, "Pages/Page1/Level4").GetComponent<LevelMove>().isUnClock);
+        Assert.True(Find(choice, "Pages/Page1/Level3").GetComponent<LevelMove>().isUnClock);
+        Assert.False(Find(choice, "Pages/Page1/Level4").GetComponent<LevelMove>().isUnClock);
         Assert.Same(link.levelSprites[2], link.GetComponent<Image>().sprite);
         LevelInfo next = Find(choice, "Pages/Page1/Link3").GetComponent<LevelInfo>();
         Assert.Same(next.levelSprites[0], next.GetComponent<Image>().sprite);

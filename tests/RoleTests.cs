@@ -19,6 +19,12 @@ public class RoleTests : GameTest
         Assert.True(Find(role, "efectGameobj").activeSelf);
         Engine.Wait(1);
         Assert.False(Find(role, "efectGameobj").activeSelf);
+        Assert.Equal("1000", TextOf(role, "PayNum"));
+        Engine.Wait(0.1f);
+        Tap(role, "upgradeBtn");
+        Engine.Wait(1);
+        Assert.Equal(4000, Data.goldNum);
+        Assert.Equal("2000", TextOf(role, "PayNum"));
         Tap(role, "backBtn");
         Assert.False(IsOpen(EnumUIType.RoleupgradePanel));
         Assert.Equal(new[] { EnumUIType.PanelMain }, Data.uiPanels);
@@ -27,15 +33,19 @@ public class RoleTests : GameTest
     [Fact]
     public void UpgradeShortOfCoinsOrDiamondsShowsTheCostAndOpensTheShop()
     {
+        Open(EnumUIType.GoldAndDiamondShopPanel);
         GameObject role = Find(Open(EnumUIType.RoleupgradePanel), "Roleupgrade");
         Roleupgrade upgrade = role.GetComponent<Roleupgrade>();
         upgrade.curRoleLV = 1;
         Data.goldNum = 999;
         Engine.Frame();
         Assert.Equal("1000", TextOf(role, "PayNum"));
+        Engine.Wait(0.1f);
         Tap(role, "upgradeBtn");
         Assert.True(IsOpen(EnumUIType.GoldAndDiamondShopPanel));
         Tap(Panel(EnumUIType.GoldAndDiamondShopPanel), "backBtn");
+        Assert.Equal(new[] { EnumUIType.PanelMain, EnumUIType.GoldAndDiamondShopPanel, EnumUIType.RoleupgradePanel }, Data.uiPanels);
+        Assert.True(IsOpen(EnumUIType.RoleupgradePanel));
 
         upgrade.curRoleLV = 3;
         Data.diamondNum = 59;

@@ -199,6 +199,8 @@ public class ShopTests : GameTest
         Tap(offer, "buyBtn");
         Assert.Equal(2000, Data.goldNum);
         Assert.True(Data._savePlayers.haveGuns[6].isHave);
+        Tap(offer, "buyBtn");
+        Assert.False(IsOpen(EnumUIType.GoldAndDiamondShopPanel));
         Engine.Wait(0.6f);
         Assert.False(offer.activeSelf);
 

@@ -19,10 +19,12 @@ public class LoadingTests : GameTest
         Assert.Contains(TextOf(loading, "talk"), loading.GetComponent<PanelLoading>().talks);
         Engine.Wait(0.5f);
         Assert.InRange(bar.fillAmount, 0.1f, 0.9f);
-        Engine.Wait(0.5f);
-        Assert.True(bar.fillAmount >= 0.98f);
+        Engine.Wait(0.3f);
         Assert.StartsWith("9", TextOf(loading, "progressNum"));
+        Engine.Wait(0.7f);
         Assert.Equal("UI", SceneManager.GetActiveScene().name);
+        Assert.InRange(bar.fillAmount, 0.2f, 0.5f);
+        Assert.True(loading.activeSelf);
         Engine.Wait(2);
         Assert.False(loading.activeSelf);
         Assert.True(IsOpen(EnumUIType.PanelMain));
@@ -65,10 +67,12 @@ public class TitleTests : GameTest
     {
         GameObject main = Panel(EnumUIType.PanelMain);
         Tap(main, "startBtn");
-        Engine.Wait(1);
+        Engine.Wait(2);
         Tap(main, "nextBtn");
         Assert.False(Find(main, "story1").activeSelf);
         Assert.True(Find(main, "story2").activeSelf);
+        Engine.Wait(0.6f);
+        Assert.Equal(1, Find(main, "storyText").GetComponent<Text>().color.a);
         Tap(main, "breakBtn");
         Assert.False(main.activeSelf);
         Assert.True(IsOpen(EnumUIType.ChoiceLevelPanel));
