@@ -124,7 +124,7 @@ public static class UnityPlayer
     {
         int slash = path.IndexOf('/');
         GameObject root = GameObject.Find(slash < 0 ? path : path.Substring(0, slash));
-        Transform found = root == null || slash < 0 ? (root == null ? null : root.transform) : root.transform.Find(path.Substring(slash + 1));
+        Transform found = root == null ? null : slash < 0 ? root.transform : root.transform.Find(path.Substring(slash + 1));
         if (found == null)
         {
             throw new ArgumentException("no object at " + path);
