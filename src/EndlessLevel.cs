@@ -75,7 +75,6 @@ public class EndlessLevel : MonoBehaviour
 
     void OnButtonClick(GameObject go, object _args, params object[] _params)
     {
-        int level = (_params.Length == 0) ? 0 : ((int)_params[0]);
         if (go == continueGame.gameObject)
         {
             SetConTinueGame();

@@ -41,7 +41,6 @@ public class EnemyHurtMess : MonoBehaviour
             TF.position.y + addY,
             TF.position.z);
         enemyVet = CameraManager.instance.mainCameraTf.WorldToScreenPoint(headPot);
-        enemyVet = new Vector3(enemyVet.x, enemyVet.y, enemyVet.z);
         enemyVet = GameManager.instance.UICamera.ScreenToWorldPoint(enemyVet);
         vetY = enemyVet.y;
     }
@@ -59,7 +58,6 @@ public class EnemyHurtMess : MonoBehaviour
             TF.position.y + addY,
             TF.position.z);
         enemyVet = CameraManager.instance.mainCameraTf.WorldToScreenPoint(headPot);
-        enemyVet = new Vector3(enemyVet.x, enemyVet.y, enemyVet.z);
         enemyVet = GameManager.instance.UICamera.ScreenToWorldPoint(enemyVet);
         enemyVet.z = 1;
         // Any time scale other than 1 switches to unscaled time, so the label still expires while

@@ -58,7 +58,6 @@ public class FirstPagePanel : MonoBehaviour
 
     void OnButtonClick(GameObject go, object _args, params object[] _params)
     {
-        int level = (_params.Length == 0) ? 0 : ((int)_params[0]);
         if (go == backBtn.gameObject)
         {
             SetBack();

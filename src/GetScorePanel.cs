@@ -35,7 +35,7 @@ public class GetScorePanel : MonoBehaviour
     //设置击杀 爆头.
     public void CreatKillScore()
     {
-        getScorePanel = Instantiate(getScorePanelPer) as GameObject;
+        getScorePanel = Instantiate(getScorePanelPer);
         getScorePanel.SetActive(false);
         getScorePanel.transform.localPosition = new Vector3(-700, 138, 0);
         getScorePanel.transform.localScale = new Vector3(1, 1, 1);

@@ -33,8 +33,7 @@ public class GuidePanel : MonoBehaviour {
         {
             return;
         }
-        string msg = curtalks;
-        StartCoroutine(WaitFoeTime(msg));
+        StartCoroutine(WaitFoeTime(curtalks));
     }
 
     /// <summary>

@@ -100,7 +100,7 @@ public class HPAndEPShow : MonoBehaviour
         }
         else
         {
-            EP.rectTransform.sizeDelta = new Vector2(((float)lastEp / ep) * 160, 5);
+            EP.rectTransform.sizeDelta = new Vector2((lastEp / ep) * 160, 5);
         }
 
         //升级到最后一级的时候

@@ -116,7 +116,6 @@ public class LastKillPanel : MonoBehaviour
         {
             skillNumImgs[1].gameObject.SetActive(true);
         }
-        int three = ((skillNum % 100) % 10) / 1;
         skillNumImgs[2].gameObject.SetActive(true);
     }
     public void SetDisappearKillPanel()

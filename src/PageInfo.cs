@@ -41,7 +41,6 @@ public class PageInfo : MonoBehaviour
 
     private void OnButtonClick(GameObject go, object _args, params object[] _params)
     {
-        int i = _params.Length == 0 ? 0 : (int)_params[0];
         if (go == nomoreLevelBtn.gameObject)
         {
             SetClickPageBtn();

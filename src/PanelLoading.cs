@@ -59,7 +59,7 @@ public class PanelLoading : MonoBehaviour
         progressNum.text = ((int)(progressImg.fillAmount * 100)).ToString() + "%";
         // Next(0, 11) returns 0 through 10, so talks needs at least 11 entries.
         int ranIndex = ran.Next(0, 11);
-        talk.text = string.Empty + talks[ranIndex];
+        talk.text = talks[ranIndex];
     }
 
 	// Use this for initialization
@@ -93,8 +93,7 @@ public class PanelLoading : MonoBehaviour
         float DisplayProgress = 0.0f;
         float ToProgress = 0.0f;
         yield return new WaitForEndOfFrame();
-        AsyncOperation SceneAsyncOperation = new AsyncOperation();
-        SceneAsyncOperation = SceneManager.LoadSceneAsync(sceneStr);
+        AsyncOperation SceneAsyncOperation = SceneManager.LoadSceneAsync(sceneStr);
         while (!SceneAsyncOperation.isDone)
         {
             ToProgress = SceneAsyncOperation.progress;

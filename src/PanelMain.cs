@@ -66,7 +66,7 @@ public class PanelMain : MonoBehaviour
         EventTriggerListener.Get(nextBtn.gameObject).SetEventHandle(EnumTouchEventType.OnClick, OnButtonClick);
 
         lastShowStorytime = DataManager.Instance.lastShowStorytime;
-        Uid.text = string.Empty + GMGSDK.user.getUid();
+        Uid.text = GMGSDK.user.getUid();
         DataManager.Instance.OpenScreenAdvertisement(34);
 
         isShowStory = false;

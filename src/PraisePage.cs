@@ -28,8 +28,6 @@ public class PraisePage : MonoBehaviour {
 
     void OnButtonClick(GameObject go, object _args, params object[] _params)
     {
-        int index = _params.Length == 0 ? 0 : (int)_params[0];
-
         if(go == backBtn.gameObject)
         {
             SetBack();

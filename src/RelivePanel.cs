@@ -150,8 +150,6 @@ public class RelivePanel : MonoBehaviour
                 UIManager.mInstance.CloseUI(EnumUIType.RelivePanel);
                 DataManager.Instance.uiPanels.Remove(EnumUIType.RelivePanel);
                  time = System.DateTime.Now;
-                 long timeNum = time.Ticks;
-                string ss = timeNum.ToString();
                 GamePanel.instance.ShowRoleInit();
                 GamePanel.instance.isCanStop = true;
                 DataManager.Instance.lastWatchVideocount += 1;

@@ -74,17 +74,13 @@ public class Roleupgrade : MonoBehaviour
 
     public void OnClickMoveX(float coefficient)
     {
-        Vector2 end = Vector2.zero;
-        end.x = coefficient;
         // A horizontal drag turns the model about Y by half the drag, opposite in sign: a
         // coefficient of 10 rotates by -5 degrees.
-        role.Rotate(new Vector3(0, -end.x, 0) * 0.5f);
+        role.Rotate(new Vector3(0, -coefficient, 0) * 0.5f);
     }
 
     public void OnClickMoveY(float coefficient)
     {
-        Vector2 end = Vector2.zero;
-        end.y = coefficient;
         role.Rotate(new Vector3(0, 0, 0) * 0.5f);
     }
 
@@ -176,7 +172,7 @@ public class Roleupgrade : MonoBehaviour
         beforLife.text = life + "";
         if (curRoleLV <= 11)
         {
-            upLife.text = "" + ConfigData.Instance().roleConfigData[0][curRoleLV + 1].life + "";
+            upLife.text = "" + ConfigData.Instance().roleConfigData[0][curRoleLV + 1].life;
         }
 
     }

@@ -175,15 +175,11 @@ public class SelecetGunPanel : MonoBehaviour
 
     public void OnClickMoveX(float coefficient)
     {
-        Vector2 end = Vector2.zero;
-        end.x = coefficient;
-        role.Rotate(new Vector3(0, -end.x, 0) * 0.5f);
+        role.Rotate(new Vector3(0, -coefficient, 0) * 0.5f);
     }
 
     public void OnClickMoveY(float coefficient)
     {
-        Vector2 end = Vector2.zero;
-        end.y = coefficient;
         role.Rotate(new Vector3(0, 0, 0) * 0.5f);
     }
 

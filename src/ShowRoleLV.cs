@@ -25,7 +25,7 @@ public class ShowRoleLV : MonoBehaviour
     void Update()
     {
 
-        lv.text = "" + DataManager.Instance._savePlayers.level + "";
+        lv.text = "" + DataManager.Instance._savePlayers.level;
     }
 
     public void SetExpStripLenght()

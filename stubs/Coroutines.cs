@@ -47,10 +47,6 @@ namespace UnityEngine
         private readonly Action<AsyncOperation, int> step;
         private int stepsTaken;
 
-        public AsyncOperation()
-        {
-        }
-
         internal AsyncOperation(Action<AsyncOperation, int> step)
         {
             this.step = step;
