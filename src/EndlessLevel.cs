@@ -141,7 +141,7 @@ public class EndlessLevel : MonoBehaviour
         }
         else
         {
-            DataManager.Instance._savePlayers.curEp += awards[14].exp;
+            DataManager.Instance._savePlayers.curEp += awards[awards.Length - 1].exp;
         }
     }
 

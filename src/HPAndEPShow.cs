@@ -74,16 +74,16 @@ public class HPAndEPShow : MonoBehaviour
             lastEp += Time.deltaTime * addSpeed;
             targetExp = (lastEp / ep) * 160;
             // When the bar is full, the overflow carries over: curEp 700 with ep 500 leaves curEp
-            // 200, and lastEp restarts at 0. The level is capped at 15.
+            // 200, and lastEp restarts at 0. The level is capped at maxLevel.
             if (targetExp >= 160)
             {
                 lastEp = 0;
                 curep = DataManager.Instance._savePlayers.curEp - ep;
                 DataManager.Instance._savePlayers.curEp = curep;
                 DataManager.Instance._savePlayers.level++;
-                if (DataManager.Instance._savePlayers.level > 15)
+                if (DataManager.Instance._savePlayers.level > DataManager.Instance.maxLevel)
                 {
-                    DataManager.Instance._savePlayers.level = 15;
+                    DataManager.Instance._savePlayers.level = DataManager.Instance.maxLevel;
                 }
                 // ep is read again after the level change, so the next fill uses the new level's
                 // requirement.
@@ -104,7 +104,7 @@ public class HPAndEPShow : MonoBehaviour
         }
 
         //升级到最后一级的时候
-        if (DataManager.Instance._savePlayers.level >= 15 &&targetExp>=160)
+        if (DataManager.Instance._savePlayers.level >= DataManager.Instance.maxLevel &&targetExp>=160)
         {
             EP.rectTransform.sizeDelta = new Vector2(160, 5);
         }

@@ -51,9 +51,8 @@ public class SelecetGunPanel : MonoBehaviour
         // counts as more than a day. A stored non-numeric value makes long.Parse throw.
         lastSignTime = PlayerPrefs.GetString("FirstSignTime", "0");
         lastSignTimeNum = long.Parse(lastSignTime);
-        // 864000000000 ticks is one day (10,000,000 per second times 86,400 s). Integer division
-        // drops partial days, so 36 hours gives 1 and does not reset.
-        mistiming = (nowSignTimeNum - lastSignTimeNum) / 864000000000;
+        // Integer division drops partial days, so 36 hours gives 1 and does not reset.
+        mistiming = (nowSignTimeNum - lastSignTimeNum) / System.TimeSpan.TicksPerDay;
         if (mistiming > 1)
         {
             DataManager.Instance.isShowSevenSign = 0;
