@@ -63,7 +63,7 @@ public class EndlessLevel : MonoBehaviour
         else
         {
             count = GamePanel.instance.bociNum;
-            SetendlessPanel(count);
+            SetEndlessPanel(count);
         }
     }
 
@@ -77,7 +77,7 @@ public class EndlessLevel : MonoBehaviour
     {
         if (go == continueGame.gameObject)
         {
-            SetConTinueGame();
+            SetContinueGame();
         }
 
         if (go == quitGame.gameObject)
@@ -90,7 +90,7 @@ public class EndlessLevel : MonoBehaviour
     /// Wave num shows entry num - 1 while num is below awards.Length, else the last entry. With 15
     /// entries, wave 3 shows awards[2] and wave 20 shows awards[14].
     /// </summary>
-    public void SetendlessPanel(int num)
+    public void SetEndlessPanel(int num)
     {
         boci.text = num + string.Empty;
         if (num < awards.Length)
@@ -113,7 +113,7 @@ public class EndlessLevel : MonoBehaviour
     }
 
 
-    public void SetConTinueGame()
+    public void SetContinueGame()
     {
         // Unpause and hide before advancing the wave so the next batch starts in running time.
         // count still holds the wave shown on opening, so exp comes from the entry shown.

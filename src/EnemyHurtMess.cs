@@ -26,7 +26,7 @@ public class EnemyHurtMess : MonoBehaviour
     private bool isStopUpdate;
     public float moveY;
 
-    Vector3 headPot;
+    Vector3 headPoint;
 
     public float addY = 0.2f;
 
@@ -37,10 +37,10 @@ public class EnemyHurtMess : MonoBehaviour
         isStopUpdate = false;
         curLife = life;
         ishide = true;
-        headPot = new Vector3(TF.position.x,
+        headPoint = new Vector3(TF.position.x,
             TF.position.y + addY,
             TF.position.z);
-        enemyVet = CameraManager.instance.mainCameraTf.WorldToScreenPoint(headPot);
+        enemyVet = CameraManager.instance.mainCameraTf.WorldToScreenPoint(headPoint);
         enemyVet = GameManager.instance.UICamera.ScreenToWorldPoint(enemyVet);
         vetY = enemyVet.y;
     }
@@ -54,10 +54,10 @@ public class EnemyHurtMess : MonoBehaviour
     {
         if (TF == null || CameraManager.instance == null)
             return;
-        headPot = new Vector3(TF.position.x,
+        headPoint = new Vector3(TF.position.x,
             TF.position.y + addY,
             TF.position.z);
-        enemyVet = CameraManager.instance.mainCameraTf.WorldToScreenPoint(headPot);
+        enemyVet = CameraManager.instance.mainCameraTf.WorldToScreenPoint(headPoint);
         enemyVet = GameManager.instance.UICamera.ScreenToWorldPoint(enemyVet);
         enemyVet.z = 1;
         // Any time scale other than 1 switches to unscaled time, so the label still expires while

@@ -33,14 +33,14 @@ public class GuidePanel : MonoBehaviour {
         {
             return;
         }
-        StartCoroutine(WaitFoeTime(curtalks));
+        StartCoroutine(WaitForTime(curtalks));
     }
 
     /// <summary>
     /// Types one character per 0.05 s of real time, so it keeps running while timeScale is 0. For
     /// example, 20 characters take about 1 s.
     /// </summary>
-    IEnumerator WaitFoeTime(string str)
+    IEnumerator WaitForTime(string str)
     {
         texts = "";
         foreach (char letter in str.ToCharArray())

@@ -55,7 +55,7 @@ public class GunSkinPanel : MonoBehaviour {
         isClick = true;
         // Loads ownership from PlayerPrefs first, then writes it back, so the owned default of
         // skin 0 gets stored.
-        SaveSkinDate();
+        LoadSkinData();
         SetSkinIsUse();
         EventTriggerListener.Get(backBtn.gameObject).SetEventHandle(EnumTouchEventType.OnClick, OnButtonClick);
         EventTriggerListener.Get(useBtn.gameObject).SetEventHandle(EnumTouchEventType.OnClick, OnButtonClick);
@@ -363,7 +363,7 @@ public class GunSkinPanel : MonoBehaviour {
     /// Keys look like "gunmaterials2guns3ishave". Skin 0 defaults to owned (1); the others use
     /// GetInt's default of 0, not owned.
     /// </summary>
-    public void SaveSkinDate()
+    public void LoadSkinData()
     {
         for (int i = 0; i < gunmaterials.Length; i++)
         {

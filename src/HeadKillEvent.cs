@@ -36,7 +36,7 @@ public class HeadKillEvent : MonoBehaviour
         transform.DOLocalMove(vet1, mtime);
         if (isShack)
         {
-            StartCoroutine(WaitforScale());
+            StartCoroutine(WaitForShake());
         }
     }
     private void OnDisable()
@@ -44,7 +44,7 @@ public class HeadKillEvent : MonoBehaviour
         // Returns to the start position so the next enable slides in again.
         transform.localPosition= new Vector3(-705, 150, 0);
     }
-    IEnumerator WaitforScale()
+    IEnumerator WaitForShake()
     {
         yield return new WaitForSeconds(0.1f);
         // Shake: shifts left by PosX and back, 0.05 s each way, 0.1 s after it appears.

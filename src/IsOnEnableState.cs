@@ -11,13 +11,13 @@ public class IsOnEnableState : MonoBehaviour
     public bool isShack;
 
     public Vector3 vet1;
-    Vector3 vet2;
+    Vector3 originPos;
 
     public float mtime = 0.2f;
     void Start()
     {
         // Start position is taken once, so OnDisable can always restore it.
-        vet2 = transform.localPosition;
+        originPos = transform.localPosition;
     }
 
     private void OnEnable()
@@ -26,14 +26,14 @@ public class IsOnEnableState : MonoBehaviour
         transform.DOLocalMove(vet1, mtime).SetUpdate(true);
         if (isShack)
         {
-            StartCoroutine(WaitforScale());
+            StartCoroutine(WaitForShake());
         }
     }
     private void OnDisable()
     {
-        transform.localPosition = vet2;
+        transform.localPosition = originPos;
     }
-    IEnumerator WaitforScale()
+    IEnumerator WaitForShake()
     {
         yield return new WaitForSeconds(0.1f);
         transform.DOLocalMove(new Vector3(transform.localPosition.x - PosX, transform.localPosition.y, transform.localPosition.z), 0.05f).SetLoops(2, LoopType.Yoyo);

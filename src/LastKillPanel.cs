@@ -98,8 +98,8 @@ public class LastKillPanel : MonoBehaviour
     {
         // Example: 42 hides the hundreds image and shows tens and ones; 7 shows only the ones
         // image.
-        int one = skillNum / 100; //123  
-        if (one == 0)
+        int hundreds = skillNum / 100;
+        if (hundreds == 0)
         {
             skillNumImgs[0].gameObject.SetActive(false);
         }
@@ -107,8 +107,8 @@ public class LastKillPanel : MonoBehaviour
         {
             skillNumImgs[0].gameObject.SetActive(true);
         }
-        int two = (skillNum % 100) / 10;
-        if (two == 0 && one == 0)
+        int tens = (skillNum % 100) / 10;
+        if (tens == 0 && hundreds == 0)
         {
             skillNumImgs[1].gameObject.SetActive(false);
         }

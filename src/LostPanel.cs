@@ -166,11 +166,11 @@ public class LostPanel : MonoBehaviour
         isclick = false;
         SoundManager.self.SetPlayUIBtnSound(SoundManager.self.uiBtnAudioClip[6]);
         GMGSDK.SendGameOverLog(false, 1, 1000, 2999, 20, 100);
-        // The banner starts at scale 2 near the top; WaitShowStar drops it to posLost at scale 1
+        // The banner starts at scale 2 near the top; WaitShowLost drops it to posLost at scale 1
         // and pulses it once.
         lost.localScale = new Vector3(2, 2, 2);
         lost.localPosition = new Vector3(-11, 451, 0);
-        StartCoroutine(WaitShowStar());
+        StartCoroutine(WaitShowLost());
         StartCoroutine(WaitForClick());
     }
 
@@ -220,7 +220,7 @@ public class LostPanel : MonoBehaviour
         yield return new WaitForSeconds(2f);
         isclick = true;
     }
-    IEnumerator WaitShowStar()
+    IEnumerator WaitShowLost()
     {
         yield return new WaitForSeconds(0.5f);
         lost.DOLocalMove(posLost, 0.05f);

@@ -81,11 +81,11 @@ public class PanelLoading : MonoBehaviour
     {
         isStartLoad = false;
         ProgressShow = 0;
-        // In the fake phase, ShowDisprogressGress adds 0.02 per frame and sets isStartLoad at
+        // In the fake phase, ShowFakeProgress adds 0.02 per frame and sets isStartLoad at
         // 0.98, so about 49 frames pass before the real load begins.
         while (!isStartLoad)
         {
-            ShowDisprogressGress();
+            ShowFakeProgress();
             yield return null;
         }   //显示假的进度
 
@@ -121,7 +121,7 @@ public class PanelLoading : MonoBehaviour
         exitPanel();
     }
 
-    private void ShowDisprogressGress()
+    private void ShowFakeProgress()
     {
         if (!isStartLoad)
         {

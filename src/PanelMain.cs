@@ -50,9 +50,9 @@ public class PanelMain : MonoBehaviour
     /// </summary>
     private string lastShowStorytime;
 
-    private long nowSignTimeNum;
+    private long nowShowStoryTimeNum;
 
-    private string nowSignTime;
+    private string nowShowStoryTime;
 
     string texts;
     public string[] storytexts;     //剧情文本
@@ -107,9 +107,9 @@ public class PanelMain : MonoBehaviour
                 // Stores the current time as a tick-count string and persists it, so the next
                 // check measures from this showing.
                 DateTime dt = System.DateTime.Now;
-                nowSignTimeNum = dt.Ticks;
-                nowSignTime = dt.Ticks.ToString();
-                DataManager.Instance.lastShowStorytime = nowSignTime;
+                nowShowStoryTimeNum = dt.Ticks;
+                nowShowStoryTime = dt.Ticks.ToString();
+                DataManager.Instance.lastShowStorytime = nowShowStoryTime;
                 DataManager.Instance.SetLastShowStorytime();
                 return;
             }

@@ -50,7 +50,7 @@ public class RelivePanel : MonoBehaviour
         DataManager.Instance.ADPos = -3;
         // Counts from 9 down to 0, so cuntDownNums needs at least 10 sprites, indexed by the digit
         // shown.
-        ShowcCuntDown(9);
+        ShowCountDown(9);
 
     }
     void Update()
@@ -189,11 +189,11 @@ public class RelivePanel : MonoBehaviour
             DataManager.Instance.uiPanels.Add(EnumUIType.GoldAndDiamondShopPanel);
         }
     }
-    public void ShowcCuntDown(int mtime)
+    public void ShowCountDown(int mtime)
     {
-        StartCoroutine(WaitShowcCuntDown(mtime));
+        StartCoroutine(WaitShowCountDown(mtime));
     }
-    IEnumerator WaitShowcCuntDown(int mtime)
+    IEnumerator WaitShowCountDown(int mtime)
     {
         while (mtime >= 0)
         {

@@ -250,7 +250,7 @@ public class Roleupgrade : MonoBehaviour
                     curRoleLV++;
                     efectGameobj.SetActive(true);
                     SetRoleInit();
-                    StartCoroutine(WaitForTiem());
+                    StartCoroutine(WaitForTime());
                 }
                 else
                 {
@@ -261,7 +261,7 @@ public class Roleupgrade : MonoBehaviour
             }
         }
     }
-    IEnumerator WaitForTiem()
+    IEnumerator WaitForTime()
     {
         // Keeps the upgrade effect visible for one second.
         yield return new WaitForSeconds(1f);
