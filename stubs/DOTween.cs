@@ -16,7 +16,6 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset,
         OutQuad
     }
 
